@@ -1,0 +1,9 @@
+namespace Misanix.Mvc.Controllers
+{
+    public interface IControllerMetadata
+    {
+        string Name { get; }
+
+        string Area { get; }
+    }
+}

@@ -1,0 +1,24 @@
+using Misanix.Common.HttpAspects;
+using Misanix.Common.Core;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Primitives;
+using Misanix.Security.Permissions;
+
+namespace Misanix.Mvc
+{
+    [Export(typeof(IContractFactory<IHttpAspect>))]
+    [ExportMetadata("ProviderName", "_misanixRoutes")]
+    public class RoutesHttpAspectBuilder : IContractFactory<IHttpAspect>, IContractVersion
+    {
+
+        public float ContractVersion
+        {
+            get { return (float)(1.0); }
+        }
+
+        public IHttpAspect Build()
+        {
+            return new RoutesHttpAspect();
+        }
+    }
+}

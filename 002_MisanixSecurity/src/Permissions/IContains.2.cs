@@ -1,0 +1,10 @@
+/*
+ * Membership test typed to values of T.
+ */
+namespace Misanix.Security.Permissions
+{
+    public interface IContains<T>
+    {
+        bool Contains(T obj);
+    }
+}
