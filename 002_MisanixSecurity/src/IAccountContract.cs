@@ -3,7 +3,7 @@
  * user lookups. It also covers password token issue and password encryption, and inherits
  * ITransactionSupport.
  */
-using Misanix.Common.Transactions;
+using Misanix.Common.Core.Transactions;
 using Misanix.Security.Principal;
 using Misanix.Common.Core;
 

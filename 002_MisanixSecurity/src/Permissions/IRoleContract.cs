@@ -2,7 +2,7 @@
  * Role service contract returning all team and tree roles, the rights granted to a role, and a
  * user's team role IDs.
  */
-using Misanix.Common.Transactions;
+using Misanix.Common.Core.Transactions;
 using Misanix.Security.Permissions;
 
 namespace Misanix.Security.Permissions

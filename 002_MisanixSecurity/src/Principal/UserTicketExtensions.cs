@@ -7,7 +7,6 @@ using Misanix.Common.Core;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition;
 using Misanix.Common.Composition;
-using Misanix.Common.ComponentModel;
 using System.ComponentModel.Composition.Primitives;
 
 namespace Misanix.Security.Principal

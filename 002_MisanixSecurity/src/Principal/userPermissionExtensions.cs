@@ -4,10 +4,9 @@
  */
 namespace Misanix.Security.Principal
 {
-    using Misanix.Common.Transactions;
+    using Misanix.Common.Core.Transactions;
     using Misanix.Security.Permissions;
     using System;
-    using System.Actor;
 
     public static class userPermissionExtensions
     {

@@ -7,7 +7,6 @@ namespace Misanix.Mvc.Controllers
     using System.Security.Principal;
 
 
-    using Misanix.Common.Storage;
     using Misanix.Common.Core;
 
     public class ThemeControllerBase : Controller

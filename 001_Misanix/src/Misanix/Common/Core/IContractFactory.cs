@@ -1,0 +1,7 @@
+namespace Misanix.Common.Core
+{
+    public interface IContractFactory<T> : IContractVersion
+    {
+        T Build();
+    }
+}

@@ -1,0 +1,6 @@
+namespace Misanix.Common.Core
+{
+    public interface IEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Misanix.Common.Core
+{
+    public interface IPersistenceState
+    {
+        bool IsPersisted();
+
+        IPersistenceState MarkPersistenceState(bool IsPersisted);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Misanix.Common.Data
+{
+    public interface IEntityRequestProcess
+    {
+    }
+}

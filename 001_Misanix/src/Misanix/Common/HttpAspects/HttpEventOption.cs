@@ -1,0 +1,8 @@
+namespace Misanix.Common.HttpAspects
+{
+    public enum HttpEventOption
+    {
+        AuthenticateRequest,
+        EndRequest
+    }
+}

@@ -1,0 +1,8 @@
+using System.Web.Mvc;
+
+namespace Misanix.Mvc.Views
+{
+    public class WebFormThemeViewEngine : WebFormViewEngine
+    {
+    }
+}
