@@ -11,7 +11,7 @@ namespace Misanix.Common.Core.Transactions
         DbConnection CreateConnection();
     }
 
-    public abstract class TransactionSupportBase
+    public abstract class TransactionSupportBase : ITransactionSupport
     {
         public ITransactionContext TransactionContext { get; set; }
 

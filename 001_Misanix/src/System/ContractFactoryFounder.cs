@@ -74,6 +74,11 @@ namespace System
             {
                 AppStart.Value.Start();
             }
+
+            if (ApplicationStartContextMvcControllerExtensions.ActionFilterBuilder != null)
+            {
+                GlobalFilters.Filters.Add(ApplicationStartContextMvcControllerExtensions.ActionFilterBuilder());
+            }
         }
 
         public static T GetExport<T>(this Public Public) where T : class
