@@ -36,7 +36,7 @@ namespace Misanix.Security.Permissions.CAS
         }
         public virtual IPermission Copy()
         {
-            return new MisanixPermission(_droit.Copy());
+            return IsUnrestricted() ? new MisanixPermission(PermissionState.Unrestricted) : new MisanixPermission(_droit.Copy());
         }
         /// <summary>
         /// 
@@ -117,10 +117,6 @@ namespace Misanix.Security.Permissions.CAS
                 throw new ArgumentException("target type must is GTCodePermission");
             }
             MisanixPermission destDroit = target as MisanixPermission;
-            if (_droit.Guid.CompareTo(destDroit._droit.Guid) != 0)
-            {
-                throw new ArgumentException("Must same droit resource");
-            }
             if (IsUnrestricted())
             {
                 return destDroit.Copy();
@@ -128,6 +124,10 @@ namespace Misanix.Security.Permissions.CAS
             if (destDroit.IsUnrestricted() == true)
             {
                 return Copy();
+            }
+            if (_droit.Guid.CompareTo(destDroit._droit.Guid) != 0)
+            {
+                throw new ArgumentException("Must same droit resource");
             }
             var returnDroit = new Droit(_droit.Guid.ToString());
             foreach (var item in destDroit._droit.AccessCodes)
@@ -156,10 +156,6 @@ namespace Misanix.Security.Permissions.CAS
                 throw new ArgumentException("target type must is MisanixPermission");
             }
             MisanixPermission destDroit = target as MisanixPermission;
-            if (_droit.Guid.CompareTo(destDroit._droit.Guid) != 0)
-            {
-                throw new ArgumentException("Must same droit resource");
-            }
             if (IsUnrestricted() == true)
             {
                 return destDroit.IsUnrestricted();
@@ -167,6 +163,10 @@ namespace Misanix.Security.Permissions.CAS
             if (destDroit.IsUnrestricted() == true)
             {
                 return true;
+            }
+            if (_droit.Guid.CompareTo(destDroit._droit.Guid) != 0)
+            {
+                throw new ArgumentException("Must same droit resource");
             }
             bool res = true;
             foreach (var item in _droit.AccessCodes)
@@ -211,13 +211,13 @@ namespace Misanix.Security.Permissions.CAS
                 throw new ArgumentException("target type must is MisanixPermission");
             }
             MisanixPermission destDroit = target as MisanixPermission;
-            if (_droit.Guid.CompareTo(destDroit._droit.Guid) != 0)
-            {
-                return this.Copy();
-            }
             if (IsUnrestricted() || destDroit.IsUnrestricted())
             {
                 return new MisanixPermission(PermissionState.Unrestricted);
+            }
+            if (_droit.Guid.CompareTo(destDroit._droit.Guid) != 0)
+            {
+                return this.Copy();
             }
             var returnDroit = _droit.Copy();
             foreach (var item in destDroit._droit.AccessCodes)
