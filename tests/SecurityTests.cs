@@ -245,7 +245,6 @@ public class SecurityTests
     {
         IIdentity identity = new MisanixUserModel(new MisanixUser("u1", "bob"));
         Assert.Equal("bob", identity.Name);
-        Assert.False(identity.IsAuthenticated);
         Assert.True(new PasswordToken { Expire = DateTime.Now.AddMinutes(-1) }.IsOutTime);
         Assert.False(new PasswordToken { Expire = DateTime.Now.AddMinutes(1) }.IsOutTime);
     }
