@@ -20,14 +20,19 @@ namespace Misanix.Common.HttpAspects
             public IEnumerable<Lazy<IContractFactory<IHttpAspect>, IContractMetadata>> AspectBuilders;
         }
 
+        private static readonly Lazy<AspectContainer> Container = new Lazy<AspectContainer>(() =>
+        {
+            AspectContainer container = new AspectContainer();
+            container.Compose();
+            return container;
+        });
+
         private HttpApplication _application;
 
         public void Init(HttpApplication context)
         {
             _application = context;
-            AspectContainer container = new AspectContainer();
-            container.Compose();
-            foreach (var builder in container.AspectBuilders)
+            foreach (var builder in Container.Value.AspectBuilders)
             {
                 builder.Value.Build().InitAspect(this);
             }
