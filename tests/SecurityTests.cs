@@ -157,11 +157,12 @@ public class SecurityTests
         Assert.Equal(readWrite.ToString(), read.Union(Permission(2)).ToString());
         Assert.Throws<ArgumentException>(() => read.Intersect(other));
         Assert.Throws<ArgumentException>(() => read.IsSubsetOf(other));
-        Assert.Equal(read.ToString(), read.Union(other).ToString());
+        Assert.Throws<ArgumentException>(() => read.Union(other));
         Assert.True(read.IsSubsetOf(all));
         Assert.False(all.IsSubsetOf(read));
         Assert.Equal(read.ToString(), all.Intersect(read).ToString());
         Assert.True(((MisanixPermission)read.Union(all)).IsUnrestricted());
+        Assert.True(((MisanixPermission)all.Copy()).IsUnrestricted());
     }
 
     [Fact]
@@ -174,6 +175,8 @@ public class SecurityTests
         Assert.Throws<ArgumentNullException>(() => copy.FromXml(null));
         Assert.Throws<ArgumentException>(() => copy.FromXml(new SecurityElement("OtherPermission")));
         Assert.Throws<ArgumentException>(() => copy.FromXml(SecurityElement.FromString(copy.ToString().Replace("version=\"1\"", "version=\"2\""))));
+        copy.FromXml(new MisanixPermission(PermissionState.Unrestricted).ToXml());
+        Assert.True(copy.IsUnrestricted());
     }
 
     [Fact]

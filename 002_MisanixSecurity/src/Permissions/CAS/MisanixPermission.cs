@@ -85,6 +85,11 @@ namespace Misanix.Security.Permissions.CAS
             {
                 throw new ArgumentException("invalid version");
             }
+            _isUnrestricted = (e.Attributes["Unrestricted"] as string) == "true";
+            if (_isUnrestricted)
+            {
+                return;
+            }
             var droit = new Droit(e.Attributes["guid"] as string);
             if (e.Children != null)
             {
@@ -191,6 +196,11 @@ namespace Misanix.Security.Permissions.CAS
             strbldAssemblyName.Replace('"', '\'');
             se.AddAttribute("class", type.FullName + ", " + strbldAssemblyName);
             se.AddAttribute("version", "1");
+            if (IsUnrestricted())
+            {
+                se.AddAttribute("Unrestricted", "true");
+                return se;
+            }
             se.AddAttribute("guid", _droit.Guid.ToString());
             foreach (var item in _droit.AccessCodes)
             {
@@ -217,7 +227,7 @@ namespace Misanix.Security.Permissions.CAS
             }
             if (_droit.Guid.CompareTo(destDroit._droit.Guid) != 0)
             {
-                return this.Copy();
+                throw new ArgumentException("Must same droit resource");
             }
             var returnDroit = _droit.Copy();
             foreach (var item in destDroit._droit.AccessCodes)
