@@ -228,6 +228,9 @@ public class SecurityTests
         IDroit[] rights = leaf.ColligateDroits().ToArray();
         Assert.Contains(new Droit("r", new AccessCode(1), new AccessCode(3)), rights);
         Assert.Contains(new Droit("s", new AccessCode(2)), rights);
+        Assert.Null(middle["r"]);
+        root.RemoveDroit(new Droit("r", new AccessCode(1)));
+        Assert.Contains(new Droit("r", new AccessCode(3)), leaf.ColligateDroits());
         Assert.True(leaf.IsInRole("a"));
         Assert.False(root.IsInRole("c"));
     }

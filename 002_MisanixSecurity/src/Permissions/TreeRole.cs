@@ -1,7 +1,7 @@
 /*
  * Defines a role placed in a tree: besides its own rights it picks up its parent's rights and
  * counts as a member of every ancestor role. ColligateDroits walks up the parent chain, merging
- * each ancestor's collected rights into this role's own DroitCollection, and IsInRole walks the
+ * each ancestor's collected rights with copies of this role's own rights, and IsInRole walks the
  * same chain comparing IDs. Equality and hash code depend only on ID, and a persisted flag records
  * whether the object came from a persistence cache.
  */
@@ -72,21 +72,23 @@ namespace Misanix.Security.Permissions
         }
         #endregion
 
-        private void Recurse(TreeRole tree)
+        private void Recurse(TreeRole tree, DroitCollection result)
         {
             // A null parent ends the walk; otherwise the parent first gathers its own ancestors'
             // rights, so every level above is included.
             if (tree != null)
-                AddDroit(tree.ColligateDroits());
+                result.AddDroit(tree.ColligateDroits());
         }
 
         ///<summary>检索角色配置项</summary>
         public virtual IEnumerable<IDroit> ColligateDroits()
         {
-            // The merge writes into this role's own collection rather than into a separate result,
-            // so each call adds the ancestors' rights to the role itself.
-            Recurse(_parent);
-            return DriotCollection;
+            // The merge writes into copies held by a separate result, so neither this role nor its
+            // ancestors keep the rights gathered here.
+            var result = new TreeRole(ID, _name);
+            result.AddDroit(DriotCollection);
+            Recurse(_parent, result);
+            return result.DriotCollection;
         }
 
         public virtual bool IsInRole(string roleID)
