@@ -61,10 +61,12 @@ public class TransactionTests
     {
         string file = NewDatabase();
         BizTransaction transaction = BizTransaction.BeginTransaction();
-        transaction.AppendTransactionHandler(On(file), provider => ((Notes)provider).Add("one"));
+        TransactionContractHandler addOne = provider => ((Notes)provider).Add("one");
+        transaction.AppendTransactionHandler(On(file), addOne);
+        transaction.AppendTransactionHandler(On(file), addOne);
         transaction.AppendTransactionHandler(On(file), provider => ((Notes)provider).Add("two"));
         Assert.True(transaction.TryCommit());
-        Assert.Equal(2, Count(file));
+        Assert.Equal(3, Count(file));
     }
 
     [Fact]

@@ -5,7 +5,7 @@ namespace Misanix.Common.Core.Transactions
 {
     public sealed class BizTransaction
     {
-        private Dictionary<IntPtr, TransactonFactor> TransactionFactors;
+        private List<TransactonFactor> TransactionFactors;
 
         public Guid TransactionID { get; private set; }
 
@@ -17,7 +17,7 @@ namespace Misanix.Common.Core.Transactions
 
             this.TransactionID = Guid.NewGuid();
 
-            TransactionFactors = new Dictionary<IntPtr, TransactonFactor>();
+            TransactionFactors = new List<TransactonFactor>();
         }
 
         public void AppendTransactionHandler<T>(T TransactionProvider, TransactionContractHandler hander) where T : ITransactionSupport
@@ -34,7 +34,11 @@ namespace Misanix.Common.Core.Transactions
             }
             else
             {
-                if (CurrentConnectionCompare.Compare(ConnectionCompare)) CurrentConnectionCompare = ConnectionCompare;
+                if (CurrentConnectionCompare.Compare(ConnectionCompare))
+                {
+                    if (CurrentConnectionCompare.Connection != connection) CurrentConnectionCompare.Connection.Dispose();
+                    CurrentConnectionCompare = ConnectionCompare;
+                }
                 else
                 {
                     throw new ApplicationException("事务因子的数据连接一致性不够");
@@ -48,7 +52,7 @@ namespace Misanix.Common.Core.Transactions
                 TransactionProvider = TransactionProvider
             };
 
-            TransactionFactors[TransactonFactor.TransactionPointer] = TransactonFactor;
+            TransactionFactors.Add(TransactonFactor);
         }
 
         #region Static Method
@@ -70,7 +74,7 @@ namespace Misanix.Common.Core.Transactions
                 {
                     try
                     {
-                        foreach (var factor in TransactionFactors.Values)
+                        foreach (var factor in TransactionFactors)
                         {
                             TransactionContext TransactionContext = new TransactionContext
                             {
