@@ -32,7 +32,7 @@ namespace Misanix.Security
             var httpCookie = HttpContext.Current.Request.Cookies[FormsAuthentication.FormsCookieName];
             if (httpCookie == null) return;
             FormsAuthenticationTicket fad = FormsAuthentication.Decrypt(httpCookie.Value);
-            if (string.IsNullOrEmpty(fad.UserData)) return;
+            if (fad == null || string.IsNullOrEmpty(fad.UserData)) return;
 
             UserTicket ut = UserTicket.Build(fad.UserData);
             var bum = new MisanixUserModel(ut.User) { IsAuthenticated = true };

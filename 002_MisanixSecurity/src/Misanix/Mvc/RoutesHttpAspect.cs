@@ -50,8 +50,8 @@ namespace Misanix.Mvc
               {
 
                   var ticket = FormsAuthentication.Decrypt(authCookie.Value);
-                  // A ticket with no user data leaves the existing user in place.
-                  if (!string.IsNullOrEmpty(ticket.UserData))
+                  // A ticket that cannot be read, or one with no user data, leaves the existing user in place.
+                  if (ticket != null && !string.IsNullOrEmpty(ticket.UserData))
                   {
                       UserTicket userTicket = UserTicket.Build(ticket.UserData);
 
