@@ -31,12 +31,12 @@ namespace Misanix.Security
             if (HttpContext.Current.User == null) return;
             var httpCookie = HttpContext.Current.Request.Cookies[FormsAuthentication.FormsCookieName];
             if (httpCookie == null) return;
-            FormsAuthenticationTicket fad = FormsAuthentication.Decrypt(httpCookie.Value);
-            if (fad == null || string.IsNullOrEmpty(fad.UserData)) return;
+            FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(httpCookie.Value);
+            if (ticket == null || string.IsNullOrEmpty(ticket.UserData)) return;
 
-            UserTicket ut = UserTicket.Build(fad.UserData);
-            var bum = new MisanixUserModel(ut.User) { IsAuthenticated = true };
-            var principal = new MisanixPrincipal(bum) { TicketData = ut.TicketData };
+            UserTicket userTicket = UserTicket.Build(ticket.UserData);
+            var user = new MisanixUserModel(userTicket.User) { IsAuthenticated = true };
+            var principal = new MisanixPrincipal(user) { TicketData = userTicket.TicketData };
             HttpContext.Current.User = principal;
             Thread.CurrentPrincipal = principal;
         }

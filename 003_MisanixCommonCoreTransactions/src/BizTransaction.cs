@@ -20,7 +20,7 @@ namespace Misanix.Common.Core.Transactions
             TransactionFactors = new List<TransactonFactor>();
         }
 
-        public void AppendTransactionHandler<T>(T TransactionProvider, TransactionContractHandler hander) where T : ITransactionSupport
+        public void AppendTransactionHandler<T>(T TransactionProvider, TransactionContractHandler handler) where T : ITransactionSupport
         {
             System.Data.Common.DbConnection connection = TransactionProvider.CreateConnection();
 
@@ -47,8 +47,8 @@ namespace Misanix.Common.Core.Transactions
 
             TransactonFactor TransactonFactor = new TransactonFactor()
             {
-                TransactionPointer = hander.Method.MethodHandle.GetFunctionPointer(),
-                Handler = hander,
+                TransactionPointer = handler.Method.MethodHandle.GetFunctionPointer(),
+                Handler = handler,
                 TransactionProvider = TransactionProvider
             };
 

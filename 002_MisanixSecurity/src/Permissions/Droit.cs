@@ -87,15 +87,15 @@ namespace Misanix.Security.Permissions
         /// <summary>添加访问权</summary>
         public void AddAccessCode(IAccessCode AccessType)
         {
-            bool isexecute = false;
+            bool contained = false;
             foreach (IAccessCode _AccessType in _accessTypes)
             {
                 if (_AccessType.CodeValue == AccessType.CodeValue)
-                    isexecute = true;
+                    contained = true;
             }
             // A code whose CodeValue is already present is ignored, so adding keeps one entry per
             // CodeValue.
-            if (!isexecute) _accessTypes.Add(AccessType);
+            if (!contained) _accessTypes.Add(AccessType);
         }
 
         /// <summary>移除访问权</summary>

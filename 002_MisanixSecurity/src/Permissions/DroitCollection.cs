@@ -20,15 +20,15 @@ namespace Misanix.Security.Permissions
         public virtual void AddDroit(IDroit droit)
         {
             IDroit tempDroit = _droitList.ContainsKey(droit.Guid.ToString()) ? _droitList[droit.Guid.ToString()] : null;
-            bool append = false;
+            bool contained = false;
             if (tempDroit != null)
             {
                 foreach (var item in droit.AccessCodes)
                 {
-                    append = false;
+                    contained = false;
                     foreach (var code in tempDroit.AccessCodes)
-                        if (code.CodeValue == item.CodeValue) { append = true; break; }
-                    if (!append)
+                        if (code.CodeValue == item.CodeValue) { contained = true; break; }
+                    if (!contained)
                         tempDroit.AccessCodes.Add(item.Copy());
                 }
             }

@@ -12,10 +12,10 @@ namespace Misanix.Security.Permissions
         {
             teamRoles = new Dictionary<string, TeamRole>();
             treeRoles = new Dictionary<string, TreeRole>();
-            InitTreamRolePool();
+            InitTeamRolePool();
             InitTreeRolePool();
         }
-        public static void InitTreamRolePool()
+        public static void InitTeamRolePool()
         {
             var roleContract = Actor.Public.BuildContractProvider<IRoleContract>();
             if (roleContract != null)

@@ -47,8 +47,8 @@ namespace Misanix.Security.Principal
             var authTicket = new FormsAuthenticationTicket(1,ticket.User.UserName ,
                 DateTime.Now,DateTime.Now.AddDays(10),
                 RememberMe, ticket.ToString());
-            string tieck = FormsAuthentication.Encrypt(authTicket);
-            HttpCookie cookie = new HttpCookie(FormsAuthentication.FormsCookieName, tieck);
+            string encryptedTicket = FormsAuthentication.Encrypt(authTicket);
+            HttpCookie cookie = new HttpCookie(FormsAuthentication.FormsCookieName, encryptedTicket);
             if (RememberMe)
                 cookie.Expires = DateTime.Now.AddDays(10);
             HttpContext.Current.Response.Cookies.Add(cookie);

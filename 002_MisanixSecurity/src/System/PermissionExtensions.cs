@@ -16,10 +16,10 @@ namespace System
         }
         public static bool Authorize(this Me Me, Misanix.Security.Permissions.IDroit droit)
         {
-            var perioncipal = Me.Principal as Misanix.Security.Principal.MisanixPrincipal;
-            if (perioncipal == null)
+            var principal = Me.Principal as Misanix.Security.Principal.MisanixPrincipal;
+            if (principal == null)
                 return false;
-            return Misanix.Security.Principal.userPermissionExtensions.GetPermission(perioncipal).Authentication(droit);
+            return Misanix.Security.Principal.userPermissionExtensions.GetPermission(principal).Authentication(droit);
         }
         public static bool ContainDroit<T>(this Me Me, T right) where T : struct
         {

@@ -14,10 +14,10 @@ namespace Misanix.Mvc.Controllers
                 return areaRoute.Area;
             }
 
-            var route2 = route as Route;
-            if (route2 != null && route2.DataTokens != null)
+            var castRoute = route as Route;
+            if (castRoute != null && castRoute.DataTokens != null)
             {
-                return route2.DataTokens["area"] as string;
+                return castRoute.DataTokens["area"] as string;
             }
 
             return null;
