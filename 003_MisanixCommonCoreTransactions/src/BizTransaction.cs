@@ -45,14 +45,12 @@ namespace Misanix.Common.Core.Transactions
                 }
             }
 
-            TransactonFactor TransactonFactor = new TransactonFactor()
+            TransactionFactors.Add(new TransactonFactor()
             {
                 TransactionPointer = handler.Method.MethodHandle.GetFunctionPointer(),
                 Handler = handler,
                 TransactionProvider = TransactionProvider
-            };
-
-            TransactionFactors.Add(TransactonFactor);
+            });
         }
 
         #region Static Method

@@ -9,7 +9,7 @@ namespace Misanix.Security.Permissions
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, Inherited=true, AllowMultiple=true), Serializable]
     public class MisanixAuthorizeAttribute : AuthorizeBaseAttribute
     {
-        public new string RequiredRights
+        public string RequiredRights
         {
             get
             {

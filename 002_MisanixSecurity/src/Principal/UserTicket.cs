@@ -26,8 +26,7 @@ namespace Misanix.Security.Principal
             if (value.Length > 6)
             {
                 // int.Parse throws FormatException when the role or state field is not a number.
-                MisanixUser user = new MisanixUser(value[1], value[2]) { RoleValue = int.Parse(value[0]), Password = "#", State = int.Parse(value[3]), OpenID = value[4], EMail = value[5], NickName = value[6] };
-                Ticket.User = user;
+                Ticket.User = new MisanixUser(value[1], value[2]) { RoleValue = int.Parse(value[0]), Password = "#", State = int.Parse(value[3]), OpenID = value[4], EMail = value[5], NickName = value[6] };
             }
             if (value.Length > 7)
             {

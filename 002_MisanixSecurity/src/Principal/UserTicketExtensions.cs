@@ -25,7 +25,7 @@ namespace Misanix.Security.Principal
         static UserTicketExtensions()
         {
             Container = new TicketDataServicesContainer();
-            Container.Compose((IEnumerable<ComposablePartCatalog>)null);
+            Container.Compose(null);
             TicketDataServiceFactories = new Dictionary<string, IContractFactory<ITicketDataService>>();
             foreach (var item in Container.TicketDataServices)
             {

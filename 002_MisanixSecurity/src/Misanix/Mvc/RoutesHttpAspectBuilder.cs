@@ -13,7 +13,7 @@ namespace Misanix.Mvc
 
         public float ContractVersion
         {
-            get { return (float)(1.0); }
+            get { return 1.0f; }
         }
 
         public IHttpAspect Build()

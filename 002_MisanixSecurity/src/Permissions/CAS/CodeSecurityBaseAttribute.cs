@@ -26,7 +26,7 @@ namespace Misanix.Security.Permissions.CAS
         private List<IAccessCode> codes = new List<IAccessCode>();
 
         public CodeSecurityBaseAttribute(System.Security.Permissions.SecurityAction action)
-            : base((System.Security.Permissions.SecurityAction)action)
+            : base(action)
         { }
         public override System.Security.IPermission CreatePermission()
         {
